@@ -33,7 +33,7 @@ namespace visualControls {
         /// Strips the token only at the very start, and only once: "VCD VCD x" becomes "VCD x".
         /// </summary>
         public static String GetPureKeyName(String name) {
-            if (name.IndexOf(HIDE_TOKEN) == 0) {
+            if (name.IndexOf(HIDE_TOKEN, StringComparison.OrdinalIgnoreCase) == 0) {
                 return name.Substring(HIDE_TOKEN.Length);
             }
             return name;
@@ -53,7 +53,7 @@ namespace visualControls {
         /// </summary>
         private static RegistryKey ToggleNamespace(RegistryKey key, bool status) {
             String leastSignificantSubKeyName = RegistryTools.GetLeastSignificantSubKey(key);
-            int index = leastSignificantSubKeyName.IndexOf(HIDE_TOKEN);
+            int index = leastSignificantSubKeyName.IndexOf(HIDE_TOKEN, StringComparison.OrdinalIgnoreCase);
             if (((status) && (index == 0)) || ((!status) && (index < 0))) {
                 RegistryKey parentKey = RegistryTools.GetParentKey(key, true);
                 RegistryKey destinationKey;

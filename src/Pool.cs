@@ -62,7 +62,7 @@ namespace visualControls {
             RegistryKey subKey = key.OpenSubKey(keyName);
             Boolean status = true;
             // A name carrying the token at its start marks a hidden applet.
-            if (keyName.IndexOf(NamespaceApplet.HIDE_TOKEN) == 0) {
+            if (keyName.IndexOf(NamespaceApplet.HIDE_TOKEN, StringComparison.OrdinalIgnoreCase) == 0) {
               status = false;
             }
             // The key's default value is the display name. If it is empty or not a string, the

@@ -32,10 +32,10 @@ namespace visualControls {
 
         /// <summary>
         /// Any root other than HKLM is treated as HKCU. For "HKEY_CURRENT_USER\A\B\C" this opens
-        /// "A\B\" under HKCU.
+        /// "A\B" under HKCU.
         /// </summary>
         public static RegistryKey GetParentKey(RegistryKey key, bool writable) {
-            String[] elements = key.Name.TrimEnd(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar);
+            String[] elements = key.Name.TrimEnd('\\').Split('\\');
             if (elements.Length > 0) {
                 RegistryKey root;
                 if (elements[0].Equals(Registry.LocalMachine.Name)) {
@@ -47,9 +47,9 @@ namespace visualControls {
                 String subKeyName = String.Empty;
                 // The root (element 0) and the last element are left out.
                 for (int i = 1; i < (elements.Length - 1); i++) {
-                    subKeyName += elements[i] + Path.DirectorySeparatorChar;
+                    subKeyName += elements[i] + '\\';
                 }
-                return root.OpenSubKey(subKeyName, writable);
+                return root.OpenSubKey(subKeyName.TrimEnd('\\'), writable);
             }
             return null;
         }
@@ -58,7 +58,7 @@ namespace visualControls {
         /// Returns the last path element, e.g. "MMCPL" for "HKEY_CURRENT_USER\Control Panel\MMCPL".
         /// </summary>
         public static String GetLeastSignificantSubKey(RegistryKey key) {
-            String[] elements = key.Name.TrimEnd(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar);
+            String[] elements = key.Name.TrimEnd('\\').Split('\\');
             if (elements.Length > 0) {
                 return elements[elements.Length - 1];
             }
