@@ -10,8 +10,6 @@ namespace visualControls {
   /// The main window: one row per applet, and one button that hides or shows the selected one.
   /// </summary>
   partial class Form1 : Form {
-    private Inter inter;
-
     public Form1() {
       InitializeComponent();
       Text = "visualControls " + Inter.PROGRAM_VERSION_STRING;
@@ -24,6 +22,7 @@ namespace visualControls {
       Icon = Resources.de;
       toggleButton.Text = Resources.disable;
 
+      Inter inter;
       try {
         inter = new Inter();
       }
