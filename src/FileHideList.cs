@@ -62,7 +62,7 @@ namespace visualControls {
             // If the key is missing, it is created first and then reopened writable.
             RegistryKey key = FILE_HIDE_BRANCH.OpenSubKey(FILE_HIDE_SUBKEY_NAME, true);
             if (key == null) {
-                FILE_HIDE_BRANCH.CreateSubKey(FILE_HIDE_SUBKEY_NAME);
+                FILE_HIDE_BRANCH.CreateSubKey(FILE_HIDE_SUBKEY_NAME).Close();
                 key = FILE_HIDE_BRANCH.OpenSubKey(FILE_HIDE_SUBKEY_NAME, true);
             }
             key.SetValue(valueName, FILE_HIDE_VALUE);

@@ -40,8 +40,12 @@ namespace visualControls {
             String subKeyName = @"SOFTWARE\Microsoft\Windows\CurrentVersion\explorer\ControlPanel\NameSpace";
             // Machine entries are added before user entries, so with duplicate names the machine
             // entry comes first in the list.
-            pool.AddNamespacesFromKey(Registry.LocalMachine.OpenSubKey(subKeyName));
-            pool.AddNamespacesFromKey(Registry.CurrentUser.OpenSubKey(subKeyName));
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(subKeyName)) {
+                pool.AddNamespacesFromKey(key);
+            }
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(subKeyName)) {
+                pool.AddNamespacesFromKey(key);
+            }
 
 
             RegistryKey[] keys32 = new RegistryKey[] {
@@ -52,16 +56,28 @@ namespace visualControls {
             // already added, so each name appears once and toggles in both keys.
             pool.AddNamespacesFromKey(keys32[0], keys32[1], false, Properties.Resources.applet32BitSuffix);
             pool.AddNamespacesFromKey(keys32[1], keys32[0], false, Properties.Resources.applet32BitSuffix);
+            foreach (RegistryKey key in keys32) {
+                if (key != null) {
+                    key.Close();
+                }
+            }
             // add files specified in cpl registry folder
             subKeyName = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Control Panel\Cpls";
-            pool.AddFilesFromKey(Registry.LocalMachine.OpenSubKey(subKeyName));
-            pool.AddFilesFromKey(Registry.CurrentUser.OpenSubKey(subKeyName));
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(subKeyName)) {
+                pool.AddFilesFromKey(key);
+            }
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(subKeyName)) {
+                pool.AddFilesFromKey(key);
+            }
             // File applets are de-duplicated by file name, first source winning. Registry paths
             // therefore take precedence over the folder scans below.
-            pool.AddFilesFromKey(Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Control Panel\Cpls"),
-        Properties.Resources.applet32BitSuffix);
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Control Panel\Cpls")) {
+                pool.AddFilesFromKey(key, Properties.Resources.applet32BitSuffix);
+            }
             // add files specified in mmcpl registry folder
-            pool.AddFilesFromKey(Registry.CurrentUser.OpenSubKey(@"Control Panel\MMCPL"));
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Control Panel\MMCPL")) {
+                pool.AddFilesFromKey(key);
+            }
 
             String systemRoot = Environment.GetEnvironmentVariable("SystemRoot");
             // add files in system folder

@@ -134,6 +134,7 @@ namespace visualControls.Tests {
             SetValue(Registry.CurrentUser, NAMESPACE + @"\{vct-ns}", "", "VCT Namespace");
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(NAMESPACE + @"\{vct-ns}")) {
                 key.SetValue("number", 7, RegistryValueKind.DWord);
+                key.SetValue("path", @"%SystemRoot%\x.dll", RegistryValueKind.ExpandString);
                 key.CreateSubKey("child").SetValue("inner", "kept");
             }
 
@@ -150,6 +151,7 @@ namespace visualControls.Tests {
             }
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(NAMESPACE + @"\{vct-ns}")) {
                 Assert.Equal(RegistryValueKind.DWord, key.GetValueKind("number"));
+                Assert.Equal(@"%SystemRoot%\x.dll", key.GetValue("path", null, RegistryValueOptions.DoNotExpandEnvironmentNames));
                 Assert.Equal("kept", key.OpenSubKey("child").GetValue("inner"));
             }
         }
