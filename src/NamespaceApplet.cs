@@ -63,8 +63,8 @@ namespace visualControls {
                 else {
                     destinationKey = parentKey.CreateSubKey(HIDE_TOKEN + leastSignificantSubKeyName);
                 }
-                // The returned key replaces the caller's handle, which is closed, because the old key is
-                // deleted by the rename.
+                // The returned key replaces the caller's handle, which is closed, because the old key
+                // is deleted by the rename.
                 RegistryTools.RenameSubKey(parentKey, leastSignificantSubKeyName, destinationKey);
                 parentKey.Close();
                 key.Close();

@@ -24,8 +24,8 @@ namespace visualControls {
         }
 
         private static void RecurseCopyKey(RegistryKey sourceKey, RegistryKey destinationKey) {
-            // The value kind and the unexpanded data are kept, so binary and expandable strings survive
-            // the copy.
+            // The value kind and the unexpanded data are kept, so binary and expandable strings
+            // survive the copy.
             Array.ForEach(sourceKey.GetValueNames(), s => destinationKey.SetValue(s, sourceKey.GetValue(s, null, RegistryValueOptions.DoNotExpandEnvironmentNames), sourceKey.GetValueKind(s)));
             Array.ForEach<String>(sourceKey.GetSubKeyNames(), s => {
                 using (RegistryKey sourceSubKey = sourceKey.OpenSubKey(s), destinationSubKey = destinationKey.CreateSubKey(s)) {
