@@ -8,8 +8,7 @@ namespace visualControls {
         /// lower-case.
         /// </summary>
         public void AddLines(String s) {
-            String[] stringArray = s.Split(new String[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-            foreach (string line in stringArray) {
+            foreach (string line in s.Split(new String[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)) {
                 if (line.IndexOf("//") < 0) {
                     Add(line.Trim().ToLower());
                 }
